@@ -34,7 +34,7 @@ namespace Talvolor
 			                                                              new Vector2[]{Vector2.up,Vector2.zero,Vector2.one,Vector2.right});
 				break;
 				
-			case Positioning.RightUp: createdMesh = CreateProceduralMesh(new Vector3[]{Vector3.right+vZ,Vector3.up,Vector3.right,Vector3.zero},
+			case Positioning.RightUp: createdMesh = CreateProceduralMesh(new Vector3[]{Vector3.right+vZ,vZ,Vector3.right,Vector3.zero},
 			                                                             new Vector2[]{Vector2.one,Vector2.up,Vector2.right,Vector2.zero});
 				break;
 				
@@ -273,4 +273,10 @@ namespace Talvolor
 			}
 		}
 	}
+
+	public enum Orientation { Horizontal, Vertical }
+
+	public enum Positioning { LeftUp, MiddleUp, RightUp, LeftDown, MiddleDown, RightDown }
+
+	public enum Axis { X, Y, Z }
 }
