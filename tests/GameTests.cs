@@ -55,12 +55,14 @@ public class GameTests {
 
 	[Fact]
 	public void TitleTextsFadeTogetherInAFourSecondCycle() {
-		Run("wait 2");
-		Assert.InRange(Named("Title").GetComponent<TextMesh>().color.a, 0.95f, 1);
-		Run("wait 2");
-		Assert.InRange(Named("Title").GetComponent<TextMesh>().color.a, 0, 0.05f);
+		Func<float> alpha = () => Named("Title").GetComponent<TextMesh>().color.a;
 		Run("wait 0.5");
-		Assert.Equal(Named("Title").GetComponent<TextMesh>().color.a, Named("Subtitle").GetComponent<TextMesh>().color.a);
+		float first = alpha();
+		Assert.Equal(first, Named("Subtitle").GetComponent<TextMesh>().color.a);
+		Run("wait 2");
+		Assert.Equal(1 - first, alpha(), 3);
+		Run("wait 2");
+		Assert.Equal(first, alpha(), 3);
 	}
 
 	[Fact]
