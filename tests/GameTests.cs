@@ -18,7 +18,7 @@ public class GameTests {
 		started = Output(Play.Start);
 	}
 
-	static string Output(Action action) {
+	internal static string Output(Action action) {
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);

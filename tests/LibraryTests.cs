@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Talvolor;
@@ -35,14 +34,10 @@ public class LibraryTests {
 		Assert.Equal(new Rect(), elements[3].position);
 
 		elements = new List<AtlasElement> { Element("big", 5000, 1) };
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		Atlas.PackTextures(ref elements, out method, out size, 0, out atlasSize);
-		Console.SetOut(console);
+		string log = GameTests.Output(() => Atlas.PackTextures(ref elements, out method, out size, 0, out atlasSize));
 		Assert.Equal(0, method);
 		Assert.Equal(Point.zero, atlasSize);
-		Assert.Equal("Either something went wrong or textures don't fit in the package!\n", log.ToString());
+		Assert.Equal("Either something went wrong or textures don't fit in the package!\n", log);
 	}
 
 	[Theory]
