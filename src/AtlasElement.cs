@@ -76,6 +76,9 @@ public sealed class AtlasElement {
 	public void SetPixels(Color[] pixels) {
 		m_texture.SetPixels(pixels);
 		m_texture.Apply();
+		
+		Atlas.DestroyTexture(m_rotatedTexture);
+		CreateRotatedTexture();
 	}
 	
 	/// <summary>

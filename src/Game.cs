@@ -139,37 +139,43 @@ public class Game : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Clears every slot so the handler lists drop their references to registered methods.
+	/// Clears every slot and drops the arrays, so the handler lists let go of registered methods and
+	/// later Register calls are ignored.
 	/// </summary>
 	void OnDestroy() {
 		if(AwakeEventHandlers != null) {
 			for(int i=0; i<AwakeEventHandlers.Length; i++) {
 				AwakeEventHandlers[i] = null;
 			}
+			AwakeEventHandlers = null;
 		}
 		
 		if(OnEnableEventHandlers != null) {
 			for(int i=0; i<OnEnableEventHandlers.Length; i++) {
 				OnEnableEventHandlers[i] = null;
 			}
+			OnEnableEventHandlers = null;
 		}
 		
 		if(StartEventHandlers != null) {
 			for(int i=0; i<StartEventHandlers.Length; i++) {
 				StartEventHandlers[i] = null;
 			}
+			StartEventHandlers = null;
 		}
 		
 		if(UpdateEventHandlers != null) {
 			for(int i=0; i<UpdateEventHandlers.Length; i++) {
 				UpdateEventHandlers[i] = null;
 			}
+			UpdateEventHandlers = null;
 		}
 		
 		if(FixedUpdateEventHandlers != null) {
 			for(int i=0; i<FixedUpdateEventHandlers.Length; i++) {
 				FixedUpdateEventHandlers[i] = null;
 			}
+			FixedUpdateEventHandlers = null;
 		}
 	}
 	

@@ -72,9 +72,11 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void GameIgnoresASlotIndexOutOfRange() {
+	public void GameIgnoresASlotIndexOutOfRangeAndCallsAfterItIsDestroyed() {
 		Named("MyTest").GetComponent<MyTestComponent>().awakeCallIndex = 1;
 		Assert.Equal("", Run("wait 0.1"));
+		Run("tap 5 5");
+		Game.UnregisterAwakeEvent(0, () => { });
 	}
 
 	[Fact]

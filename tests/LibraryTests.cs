@@ -105,16 +105,17 @@ public class LibraryTests {
 		for(int y = 0; y<4; y++)
 			for(int x = 0; x<4; x++)
 				atlas.SetPixel(x, y, new Color(x, y, 0, 1));
-		AtlasElement[] parts = AtlasBase.GetElements(atlas, new TextAsset("top;0;0;2;1;0\nbottom;2;3;2;1;0"));
+		AtlasElement[] parts = AtlasBase.GetElements(atlas, new TextAsset("top;0;0;2;1;0\nbottom;2;3;2;1;0\nturned;0;0;2;1;1"));
 		Assert.Equal("bottom", parts[1].name);
 		Assert.Equal(new Color(1, 3, 0, 1), parts[0].texture.GetPixel(1, 0));
 		Assert.Equal(new Color(3, 0, 0, 1), parts[1].texture.GetPixel(1, 0));
+		Assert.Equal(new Color(1, 3, 0, 1), parts[2].texture.GetPixel(0, 0));
 	}
 
 	[Theory]
-	[InlineData(Orientation.Horizontal, Positioning.LeftUp, 0.5f, 0.5f)]
+	[InlineData(Orientation.Horizontal, Positioning.LeftUp, 0.5f, -0.5f)]
 	[InlineData(Orientation.Horizontal, Positioning.MiddleUp, 0, -0.5f)]
-	[InlineData(Orientation.Horizontal, Positioning.RightUp, 0.5f, 0.5f)]
+	[InlineData(Orientation.Horizontal, Positioning.RightUp, -0.5f, -0.5f)]
 	[InlineData(Orientation.Horizontal, Positioning.LeftDown, 0.5f, 0.5f)]
 	[InlineData(Orientation.Vertical, Positioning.MiddleDown, 0, 0.5f)]
 	public void PlaneMeshIsAFlatUnitSquareAboutItsPivot(Orientation orientation, Positioning pivot, float x, float depth) {

@@ -26,7 +26,7 @@ namespace Talvolor
 			// Each case builds a unit plane whose pivot sits at the named corner or edge midpoint.
 			// A pivot value without a case returns null.
 			switch(pivot){//plane mesh and uv mapping calculation according to the plane orientation and pivot type
-			case Positioning.LeftUp: createdMesh = CreateProceduralMesh(new Vector3[]{vZ,Vector3.zero,Vector3.right+vZ,Vector3.right},
+			case Positioning.LeftUp: createdMesh = CreateProceduralMesh(new Vector3[]{Vector3.zero,vZ*-1,Vector3.right,Vector3.right+vZ*-1},
 			                                                            new Vector2[]{Vector2.up,Vector2.zero,Vector2.one,Vector2.right});
 				break;
 				
@@ -34,7 +34,7 @@ namespace Talvolor
 			                                                              new Vector2[]{Vector2.up,Vector2.zero,Vector2.one,Vector2.right});
 				break;
 				
-			case Positioning.RightUp: createdMesh = CreateProceduralMesh(new Vector3[]{Vector3.right+vZ,vZ,Vector3.right,Vector3.zero},
+			case Positioning.RightUp: createdMesh = CreateProceduralMesh(new Vector3[]{Vector3.zero,Vector3.left,vZ*-1,Vector3.left+vZ*-1},
 			                                                             new Vector2[]{Vector2.one,Vector2.up,Vector2.right,Vector2.zero});
 				break;
 				
@@ -79,7 +79,7 @@ namespace Talvolor
 		}
 
 		public static Texture2D FilteredTexture(Texture2D original, Texture2D filter){//multiplies 2 textures to create a combined texture (good for lightmaps)
-			Texture2D newTexture = new Texture2D(filter.width,filter.height);
+			Texture2D newTexture = new Texture2D(original.width,original.height);
 			for(int y=0; y<original.height; y++){
 				for(int x=0; x<original.width; x++){
 					// Each pixel is scaled by one minus the filter's grayscale; a filter value of
