@@ -112,6 +112,6 @@ public static class Atlas {
 	/// Example: a 256 by 128 atlas gives 192.
 	/// </summary>
 	public static float SizeMagnitude(Point size) {
-		return ((float)size.x + (float)size.y) * 0.5f;
+		return (size.x + size.y) * 0.5f;
 	}
 }

@@ -22,7 +22,7 @@ public class BallBehaviour : MonoBehaviour
 		// Debris is placed at z 0 and removed after 2 seconds.
 		Destroy(Instantiate(debrisParticles,
 		                    new Vector3(transform.position.x,transform.position.y,0),
-		                    Quaternion.identity) as GameObject, 2);
+		                    Quaternion.identity), 2);
 		Destroy(shadow.gameObject);
 		Destroy(gameObject);
 	}
