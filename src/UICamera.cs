@@ -5,7 +5,6 @@ public class UICamera : MonoBehaviour {
 
 	private UIButton[] buttons;
 	private Bounds boundsHelper;
-	private Touch touchHelper;
 	private Vector3 boundsCenterHelper, boundsSizeHelper;
 
 	private void Awake() {

@@ -10,10 +10,10 @@ public class UIChangeToggle : UIButton
 	protected override void OnClick ()
 	{
 		renderer.sprite = clickSprite;
-		StartCoroutine(CheckSprite(normalSprite));
+		StartCoroutine(CheckSprite());
 	}
 	
-	IEnumerator CheckSprite(Sprite to) {
+	IEnumerator CheckSprite() {
 		yield return new WaitForSeconds(0.1f);
 		renderer.sprite = normalSprite;
 		OnClickAction();
