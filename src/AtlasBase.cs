@@ -6,18 +6,18 @@ public class AtlasBase {
 		// Every line, including an empty trailing one after a final newline, becomes an element,
 		// so the list must not end with a newline.
 		string[] codingLines = codings.text.Split('\n');
-		AtlasElement[] pParts = new AtlasElement[codingLines.Length];
+		AtlasElement[] parts = new AtlasElement[codingLines.Length];
 
-		for(int i=0; i<pParts.Length; i++) {
-			pParts[i] = DecodeLine(codingLines[i]);
-			pParts[i].texture = new Texture2D((int)pParts[i].position.width, (int)pParts[i].position.height, TextureFormat.ARGB32, false);
+		for(int i=0; i<parts.Length; i++) {
+			parts[i] = DecodeLine(codingLines[i]);
+			parts[i].texture = new Texture2D((int)parts[i].position.width, (int)parts[i].position.height, TextureFormat.ARGB32, false);
 			// Positions count y from the top, while GetPixels counts from the bottom, hence atlas
 			// height minus y minus height: a 16-high part at y 0 in a 256 atlas reads from row
 			// 240.
-			pParts[i].SetPixels(atlas.GetPixels((int)pParts[i].position.x, atlas.height - (int)pParts[i].position.y - (int)pParts[i].position.height, (int)pParts[i].position.width, (int)pParts[i].position.height));
+			parts[i].SetPixels(atlas.GetPixels((int)parts[i].position.x, atlas.height - (int)parts[i].position.y - (int)parts[i].position.height, (int)parts[i].position.width, (int)parts[i].position.height));
 		}
 
-		return pParts;
+		return parts;
 	}
 
 	public static string EncodeLine(AtlasElement element) {
