@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Jobs 1 to 12, through the scenes that examples/Play builds and the commands it reads.
+/// The menus, stages and their objects, through the scenes that examples/Play builds and the commands it reads.
 /// </summary>
 public class GameTests {
 	string started;

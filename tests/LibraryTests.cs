@@ -6,7 +6,7 @@ using Talvolor;
 using Xunit;
 
 /// <summary>
-/// Jobs 13 to 18, by their public calls.
+/// The atlas, procedural, calculation and SPoint utilities, by their public calls.
 /// </summary>
 public class LibraryTests {
 	static AtlasElement Element(string name, int width, int height) {
